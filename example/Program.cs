@@ -1,0 +1,2 @@
+// The start: plays the level's approach.
+new Level().Run();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AirplaneController : MonoBehaviour {
+
+	public ConditionDescriptor aerodynamics;
+}

@@ -1,0 +1,6 @@
+public static class App {
+
+	public static class Quality {
+		public static bool LevelFog = true;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CameraPath : MonoBehaviour {
+
+	public Transform[] points;
+	public float time;
+}

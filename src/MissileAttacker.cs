@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MissileAttacker : MonoBehaviour {
+
+	public CameraPath cinematic;
+}
