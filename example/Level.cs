@@ -27,9 +27,7 @@ public class Level {
 
 		var balloon = Make(default, Make(active: false).transform, new(10, 10, 10));
 		balloon.AddComponent<Renderer>();
-		var body = balloon.AddComponent<Rigidbody>();
-		body.centerOfMass = new(0, 5, 0);
-		body.constraints = RigidbodyConstraints.FreezeAll;
+		balloon.AddComponent<Rigidbody>().Set("centerOfMass", new Vector3(0, 5, 0)).Set("constraints", RigidbodyConstraints.FreezeAll);
 		balloon.AddComponent<BalloonSetUp>().Set("_materials", new[] { "red", "yellow", "blue" }.Select(n => new Material { name = n }).ToArray());
 		balloon.AddComponent<BallonBehaviour>().Set("_layer", new LayerMask { value = 1 << 8 }).movement = true;
 		spawner = Make().AddComponent<BalloonSpawner>().Set("_balloonPrefab", balloon).Set("_amount", 10)
@@ -86,7 +84,7 @@ public class Level {
 		Func<string>[] events = [
 			() => $"fog {RenderSettings.fog}, glow {sky.GetFloat("_Glow")}, turbulency {player.aerodynamics.turbulency}, balloons at {spawner.transform.position}: "
 				+ string.Join(" ", balloons.Select(b => b.renderer.material.name)),
-			() => Shader.GetGlobalFloat("_Brightness") > 0 ? "lightning" : null,
+			() => Shader.GetGlobalFloat("_Brightness") is > 0 and var light ? $"lightning {light}" : null,
 			() => fire.activeSelf ? $"fire, turbulency {player.aerodynamics.turbulency}" : null,
 			() => missile.transform.parent == null ? $"missile shot, camera at {camera.transform.position}" : null,
 			() => attacker.gameObject.activeInHierarchy ? null : "attacker exploded",
@@ -113,20 +111,16 @@ public class Level {
 		var gameObject = new GameObject { activeSelf = active };
 		gameObject.transform.position = position;
 		gameObject.transform.parent = parent;
-		if (box != null) {
-			var collider = gameObject.AddComponent<BoxCollider>();
-			collider.size = box.Value;
-			collider.isTrigger = trigger;
-		}
+		if (box is { } size)
+			gameObject.AddComponent<BoxCollider>().Set("size", size).Set("isTrigger", trigger);
 		return gameObject;
 	}
 
 	T Fighter<T> (Vector3 position, Transform parent) where T : MonoBehaviour, new()
 	{
 		var f18 = Make(position, parent, new(20, 10, 20), true);
-		var explosion = Make(default, f18.transform, active: false);
 		return f18.AddComponent<T>().Set("_renderers", new[] { Make(default, f18.transform).AddComponent<Renderer>() })
-			.Set("_explosion", explosion).Set("_explodedF18", exploded);
+			.Set("_explosion", Make(default, f18.transform, active: false)).Set("_explodedF18", exploded);
 	}
 
 	static CameraPath Path (params Vector3[] points) =>

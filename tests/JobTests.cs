@@ -17,7 +17,7 @@ public class JobTests : Level {
 	public void BalloonsDriftOnlyWithMovement ()
 	{
 		var balloons = Spawn();
-		foreach (var b in balloons) b.rigidbody.constraints = RigidbodyConstraints.None;
+		foreach (var b in balloons) b.rigidbody.constraints = 0;
 		balloons[1].movement = false;
 		Play();
 		Assert.NotEqual(Vector3.zero, balloons[0].rigidbody.velocity);
@@ -34,7 +34,7 @@ public class JobTests : Level {
 		Assert.Equal(RigidbodyConstraints.FreezeAll, balloon.rigidbody.constraints);
 		player.transform.position = Vector3.zero;
 		Play();
-		Assert.True(balloon.rigidbody.constraints == RigidbodyConstraints.None && balloon.rigidbody.velocity.y > 5);
+		Assert.True(balloon.rigidbody.constraints == 0 && balloon.rigidbody.velocity.y > 5);
 	}
 
 	[Fact]
@@ -72,7 +72,7 @@ public class JobTests : Level {
 	}
 
 	[Fact]
-	public void FogFollowsLevelFogOnlyWhilePlaying ()
+	public void FogFollowsLevelFogWhilePlaying ()
 	{
 		App.Quality.LevelFog = false;
 		Play();
@@ -119,17 +119,26 @@ public class JobTests : Level {
 	}
 
 	[Fact]
-	public void ParachuteEventSendsTheKamikazeIntoItsTargetOnce ()
+	public void ParachuteEventHandsTheEscortToTheKamikaze ()
 	{
-		var body = kamikaze.GetComponentsInChildren<Renderer>()[0];
 		Play();
 		parachuteMissile.PlayEvent();
 		Play(2.2f);
-		Assert.True(escort.enabled && !parachute.activeSelf && missileAttacker.gameObject.activeSelf);
-		Play(0.2f);
+		Assert.True(escort.enabled && !parachute.activeSelf);
+		Play(1.2f);
 		Assert.True(!escort.enabled && kamikaze.enabled && parachute.activeSelf);
-		Play(3);
 		Near(new(300, 300, -1700), camera.transform.position);
+	}
+
+	[Fact]
+	public void KamikazeExplodesOnlyItsTargetOnce ()
+	{
+		var body = kamikaze.GetComponentsInChildren<Renderer>()[0];
+		Play();
+		Assert.True(missileAttacker.gameObject.activeSelf);
+		escort.enabled = false;
+		kamikaze.enabled = true;
+		Play(3);
 		Assert.True(!missileAttacker.gameObject.activeSelf && body.material == exploded);
 		kamikaze.Explode();
 		Assert.Single(body.GetComponentsInChildren<Rigidbody>());

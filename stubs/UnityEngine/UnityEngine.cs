@@ -237,6 +237,7 @@ public static class Scene {
 	{
 		objects.Clear();
 		invokes.Clear();
+		time = 0;
 		Application.isPlaying = false;
 	}
 
