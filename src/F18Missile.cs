@@ -38,9 +38,9 @@ public class F18Missile : MonoBehaviour {
 
 		var direction = (_targetGoToTarget.InterceptPosition(distance / 300) - transform.position).normalized;
 
-		var newPos = direction * 300 * Time.deltaTime;
+		var step = direction * 300 * Time.deltaTime;
 
-		transform.position += newPos;
+		transform.position += step;
 		transform.LookAt (_targetTransform.position);
 		transform.Rotate (90, 0, 0);
 	}
