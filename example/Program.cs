@@ -1,2 +1,2 @@
-// The start: plays the level's approach.
+// Plays the level's approach.
 new Level().Run();

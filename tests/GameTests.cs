@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Each test plays a new level.
-public class JobTests : Level {
+public class GameTests : Level {
 
 	static void Play (float seconds = 0.02f)
 	{
